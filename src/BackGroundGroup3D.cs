@@ -34,6 +34,7 @@ public class BackGroundGroup3D : MonoBehaviour
     // Update is called once per frame
 	void Update () 
     {
+        _RollBgUpdate();
 	}
 
     private void _RollBgUpdate()

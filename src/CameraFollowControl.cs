@@ -8,6 +8,7 @@ public class CameraFollowControl : MonoBehaviour
 {
     public Transform CameraPoint;   //摄像机跟随位置节点
     public bool LockPositionZ;
+    public Camera BackGroundCamera; //背景相机
     private Vector3 CachePos;
     void Start()
     {

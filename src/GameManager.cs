@@ -51,7 +51,7 @@ public class GameManager : CInstance<GameManager>
     private AsyncOperation _async;
     public bool isUseNetwork = true;
 
-    string secretUrl = "http://203.0.113.1/VersionControl.txt";
+    public string secretUrl = "http://203.0.113.1/VersionControl.txt";
 
 
     IEnumerator coLoadSecret(string url)
@@ -333,7 +333,7 @@ public class GameManager : CInstance<GameManager>
 
             loading.OnFinishCallBack = delegate ()
             {
-                AddGameState(GameState.EGameStateLevel);
+                AddGameState(GameState.EGameStateMenu);
 
                 if (data["name"].ToString() == "ENDLESS_MODE")
                 {

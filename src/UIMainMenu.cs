@@ -102,6 +102,13 @@ public class UIMainMenu : UIBase
 		UILabel goldLabel = transform.Find("MainUI/Player/Pic_GoldBarFrame/Lab_GoldBar").GetComponent<UILabel>();
 		goldLabel.text = CInstance<DataManager>.GetInstance().playerData.gold.ToString();
 
+		palyerName = transform.Find("MainUI/Player/Pic_PlayerNameFrame/Lab_PlayerName").GetComponent<UILabel>();
+		palyerName.text = CInstance<DataManager>.GetInstance().playerData.Name;
+		if (string.IsNullOrEmpty(palyerName.text))
+		{//还没有名字，先隐藏车辆打开起名界面
+			Car.SetActive(false);
+			CInstance<GameManager>.GetInstance().AddGameState(GameState.EGameName, null, AddStateComplete);
+		}
 
 		// Hooking onRender before SetMaterial means the hue assigned there is applied on the next
 		// draw.
