@@ -7,7 +7,7 @@ public class BootTests
     public void StartShowsTheLoginScreen()
     {
         Game.Boot();
-        Game.Run("wait 1", "show");
+        Game.Run("show");
         Assert.Contains("  Panel_Main\n    UILogin(Clone)\n      Btn_Start\n        Label \"开始游戏\"\n", Game.Log.ToString());
     }
 }

@@ -12,7 +12,7 @@ public static class Game
 
     public static DataManager Data => DataManager.GetInstance();
 
-    // A fresh world, in a fresh save folder unless keepSave; the notice URL refuses at once.
+    // A fresh world at the login screen, in a fresh save folder unless keepSave; the notice URL refuses at once.
     public static GameManager Boot(string secretUrl = "http://127.0.0.1:9/none", bool keepSave = false)
     {
         if (!keepSave)
@@ -21,14 +21,15 @@ public static class Game
         }
         Log = new StringWriter();
         Console.SetOut(Log);
-        return Program.Boot(secretUrl);
+        GameManager gameManager = Program.Boot(secretUrl);
+        Run("wait 0.1");
+        return gameManager;
     }
 
     // Boots, logs in and reaches the menu as a player with that name (null: a new player).
     public static GameManager Menu(string name = "Tester", bool keepSave = false)
     {
         GameManager gameManager = Boot(keepSave: keepSave);
-        Run("wait 0.1");
         if (name != null)
         {
             Data.playerData.Name = name;
