@@ -159,7 +159,7 @@ public class GameManagerTests
         GameManager gm = Game.Menu();
         gm.AddGameState(GameState.AgainLevel);
         Game.Run("wait 0.1");
-        Assert.Null(SceneManager.sceneName == "BattleField" ? "" : null);
+        Assert.NotEqual("BattleField", SceneManager.sceneName);
         Game.Run("wait 1");
         Assert.Equal("BattleFieldMainUI(Clone)", gm.uiMain.name);
         Assert.Equal("BattleField", SceneManager.sceneName);
