@@ -9,6 +9,8 @@ public class Challenge : UIBase
     {
         UIButton returnButton = transform.Find("Btn_Return").GetComponent<UIButton>();
         UIEventListener.Get(returnButton.gameObject).onClick = Return_Button;
+
+        CInstance<GameManager>.GetInstance().uiMain.GetComponentInChildren<UIMainMenu>().CloseDoor();
     }
 
     void Return_Button(GameObject go)

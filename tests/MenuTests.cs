@@ -66,6 +66,8 @@ public class MenuTests
         Assert.NotNull(gm.uiSecond.GetComponent<Challenge>());
         Assert.Equal(GameMode.CHALLENGE_MODE, Game.Data.mode);
         Game.Run("click Btn_Return");
+        Assert.Equal(95, Game.Find("Door").transform.localPosition.y);
+        Assert.Equal(95, Game.Find("Btn_Start").transform.localPosition.y);
         Game.Data.playerData.guidance = 14;
         Game.Run("click Btn_Start", "wait 0.1");
         Assert.NotNull(gm.uiGuidance.GetComponent<TalkMsg>());
@@ -82,6 +84,10 @@ public class MenuTests
             Game.Run("click " + buttons[i], "wait 0.1");
             Assert.Equal(views[i] + "(Clone)", gm.uiSecond.name);
         }
+        Game.Run("click Gear", "wait 0.1", "click Btn_Exit");
+        Assert.False(gm.uiSecond);
+        Game.Run("click Btn_Start");
+        Assert.True(Game.Find("UI-mode"));
         foreach (string button in new[] { "Shop", "gift", "money_Btn", "dollar_Btn" })
         {
             Game.Run("click " + button, "wait 0.1");
