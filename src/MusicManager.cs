@@ -27,7 +27,10 @@ public class MusicManager : CInstance<MusicManager>
         {
             BgMusicPlayer.loop = true;
             BgMusicPlayer.clip = audio;
-            BgMusicPlayer.Play();
+            if (!MusicOff)
+            {
+                BgMusicPlayer.Play();
+            }
         }
     }
 
@@ -39,13 +42,15 @@ public class MusicManager : CInstance<MusicManager>
     public void PlaySound(AudioClip audio, bool isLoop)
     {
         OpenMusic();
-        if (audio)
+        if (audio && !MusicOff)
         {
             if (isLoop)
             {
-                BgMusicPlayer.loop = true;
-                BgMusicPlayer.clip = audio;
-                BgMusicPlayer.Play();
+                AudioSource soundPlayer = gameObject.AddComponent<AudioSource>();
+                AddOtherPlayer(soundPlayer);
+                soundPlayer.loop = true;
+                soundPlayer.clip = audio;
+                soundPlayer.Play();
             }
             else
             {
@@ -133,6 +138,10 @@ public class MusicManager : CInstance<MusicManager>
     public void DestroyOtherPlayersCache()
     {
         if (!BgMusicPlayer) { return; }
+        for (int i = 0; i < OtherPlayerList.Count; i++)
+        {
+            OtherPlayerList[i].Stop();
+        }
         OtherPlayerList.Clear();
         BgMusicPlayer.Stop();
         MusicOff = true;

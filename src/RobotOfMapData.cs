@@ -89,7 +89,7 @@ public class RobotOfMapData
             {
                 // Merged entries keep parallel indexes across Range, RobotList and Interval.
                 MapDic[mapNpcConfig.Id].Range.Add(mapNpcConfig.Range[0]);
-                MapDic[mapNpcConfig.Id].RobotList.Add(mapNpcConfig.RobotList[0]);
+                MapDic[mapNpcConfig.Id].RobotList.Add(mapNpcConfig.RobotList.Count > 0 ? mapNpcConfig.RobotList[0] : new List<Vector2>());
                 MapDic[mapNpcConfig.Id].Interval.Add(mapNpcConfig.Interval[0]);
             }
             else

@@ -200,6 +200,18 @@ public class BattleTests
         {
             System.IO.File.Move(xml + ".off", xml);
         }
+        // Map 101 once more, with no robots: its robot list is empty.
+        var npc = System.AppContext.BaseDirectory + "Resources/Data/MapNpc.json";
+        var text = System.IO.File.ReadAllText(npc);
+        System.IO.File.WriteAllText(npc, text.TrimEnd().TrimEnd('}') + "},\"8\":{\"mapID\":101,\"interval\":1,\"range\":\"90:120\"}}");
+        try
+        {
+            Assert.Empty(new RobotOfMapData().MapDic[101].RobotList[2]);
+        }
+        finally
+        {
+            System.IO.File.WriteAllText(npc, text);
+        }
     }
 
     [Fact]

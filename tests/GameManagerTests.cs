@@ -233,20 +233,31 @@ public class GameManagerTests
         music.AddOtherPlayer(other);
         Assert.Equal(0.5f, music.ChangeVolume(0.5f));
         Assert.Equal(0.5f, other.volume);
-        music.PlaySound(gm.BGM.clip, false);
-        Assert.Contains("[Audio] play once MenuBackground", Game.Log.ToString());
+        // Music is off by default: nothing plays.
+        AudioClip horn = new AudioClip { name = "Horn" };
+        string log = Game.Log.ToString();
         music.PlayMusic(gm.BGM.clip);
+        music.PlaySound(horn, true);
+        music.PlaySound(horn, false);
+        Assert.Equal(log, Game.Log.ToString());
         music.StopMusic();
         music.OpenMusic();
         Assert.False(player.isPlaying);
         music.OpenMusicSetting();
         music.OpenMusic();
         Assert.True(player.isPlaying);
+        // A looping effect plays beside the background music.
+        music.PlaySound(horn, true);
+        music.PlaySound(horn, false);
+        Assert.Equal("MenuBackground", player.clip.name);
+        Assert.Contains("[Audio] play Horn (loop)", Game.Log.ToString());
+        Assert.Contains("[Audio] play once Horn", Game.Log.ToString());
         music.ChangeMusicState(true);
         Assert.False(player.isPlaying);
         music.ChangeMusicState(false);
         music.DestroyOtherPlayersCache();
         Assert.False(player.isPlaying);
+        Assert.Contains("[Audio] stop Horn", Game.Log.ToString());
         music.OpenMusic();
         Assert.False(player.isPlaying);
     }
